@@ -8,6 +8,11 @@ using MemoryMap;
 
 public sealed partial class InstrumentForm: Form
 {
+	public InstrumentForm()
+	{
+		InitializeComponent();
+	}
+
 		private void LoadSettings()
 	{
 		// Each setting is read twice, once to test for presence and once to parse; a value that is
@@ -641,9 +646,8 @@ public sealed partial class InstrumentForm: Form
 		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847872124), StringLookup.kb(-847872104)) != null)
 		{
 			oe.Visible = Convert.ToBoolean(IniFiles.ReadInstrumentIni(StringLookup.kb(-847872124), StringLookup.kb(-847872104)));
-			// Menu text is chosen from oe's visibility, inverted between the two branches: a saved
-			// setting yields one text when hidden, while the default path yields that same text
-			// when shown. Checked marks whether a saved setting was found.
+			// Menu text is chosen from oe's visibility, the same way in both branches: one text
+			// when hidden, the other when shown. Checked marks whether a saved setting was found.
 			if (!oe.Visible)
 			{
 				wt.Text = StringLookup.kb(-847888282);
@@ -657,7 +661,7 @@ public sealed partial class InstrumentForm: Form
 		else
 		{
 			oe.Visible = InstrumentSettings.showBezel;
-			if (oe.Visible)
+			if (!oe.Visible)
 			{
 				wt.Text = StringLookup.kb(-847888282);
 			}
@@ -682,5 +686,97 @@ public sealed partial class InstrumentForm: Form
 		TGIS_CSUnits units = TGIS_Utils.CSUnitsList.ByWKT(StringLookup.kb(-847888209));
 		TGIS_CSProjAbstract projection = TGIS_Utils.CSProjList.ByWKT(projectionWkt);
 		return new TGIS_CSProjectedCoordinateSystem(-1, projectionWkt, geographicSystem.EPSG, units.EPSG, projection.EPSG, TGIS_Utils.CSProjectedCoordinateSystemList.DefaultParams(projection.EPSG));
+	}
+
+	/// <summary>
+	/// The screen shows only while the avionics are powered, and the flight data are read only then.
+	/// </summary>
+	private void SetAvionicsPower(bool on)
+	{
+		flightDataEnabled = on;
+		uc.Visible = on;
+		wn.Visible = on;
+	}
+
+	/// <summary>
+	/// Turns the heading card one step toward the GPS track; the slider holds minus the heading.
+	/// </summary>
+	private void StepHeading(object sender, EventArgs e)
+	{
+		if (headingDivisor > 0)
+		{
+			headingSlider.Value -= headingDeviation;
+			headingDivisor--;
+		}
+	}
+
+	/// <summary>
+	/// Saves the inverse of the bezel's visibility and applies it.
+	/// </summary>
+	private void ToggleBezel(object sender, EventArgs e)
+	{
+		IniFiles.WriteInstrumentIni(StringLookup.kb(-847872124), StringLookup.kb(-847872104), (!oe.Visible).ToString());
+		ApplyBezelVisibility();
+	}
+
+	/// <summary>
+	/// The bezel is the window that receives the forwarded button presses.
+	/// </summary>
+	private void xb()
+	{
+		buttonHandle = ud.Handle;
+	}
+
+	/// <summary>
+	/// Clicks the child control named buttonName, of type className unless that is empty, of the
+	/// control whose handle is window.
+	/// </summary>
+	private void SendButtonPress(IntPtr window, string className, string buttonName)
+	{
+		foreach (Control control in Control.FromHandle(window).Controls.Find(buttonName, false))
+		{
+			if (control is IButtonControl && (className == string.Empty || control.GetType().Name == className))
+			{
+				((IButtonControl)control).PerformClick();
+			}
+		}
+	}
+
+	private void xf()
+	{
+		ud.Instrument.Recalculate();
+		wn.Instrument.Recalculate();
+	}
+
+	/// <summary>
+	/// Centres the map on the aircraft.
+	/// </summary>
+	private void xa(bool redraw)
+	{
+		uc.Center = ph.ToCS(pg, new TGIS_Point(OwnshipData.Longitude, OwnshipData.Latitude));
+		if (redraw)
+		{
+			uc.Invalidate();
+		}
+	}
+
+	private void xd(object sender, EventArgs e)
+	{
+		xa(false);
+	}
+
+	private void ym()
+	{
+		// What this map step did is not known; it is left empty.
+	}
+
+	private void xg()
+	{
+		// What this map step did is not known; it is left empty.
+	}
+
+	private void xl()
+	{
+		// What this map step did is not known; it is left empty.
 	}
 }
