@@ -112,53 +112,53 @@ public sealed partial class InstrumentForm : Form
 	private void InitializeComponent()
 	{
 		this.components = new System.ComponentModel.Container();
-		this.ud = new PerpetuumSoft.Instrumentation.Forms.InstrumentWidget();
-		this.uc = new TatukGIS.NDK.TGIS_ViewerWnd();
-		this.wn = new PerpetuumSoft.Instrumentation.Forms.InstrumentWidget();
-		this.oj = new System.Windows.Forms.Timer(this.components);
-		this.wy = new System.Windows.Forms.Timer(this.components);
-		this.wo = new System.Windows.Forms.Timer(this.components);
-		this.wt = new System.Windows.Forms.ToolStripMenuItem();
+		this.bezelWidget = new PerpetuumSoft.Instrumentation.Forms.InstrumentWidget();
+		this.mapViewer = new TatukGIS.NDK.TGIS_ViewerWnd();
+		this.overlayWidget = new PerpetuumSoft.Instrumentation.Forms.InstrumentWidget();
+		this.mapTimer = new System.Windows.Forms.Timer(this.components);
+		this.refreshTimer = new System.Windows.Forms.Timer(this.components);
+		this.headingTimer = new System.Windows.Forms.Timer(this.components);
+		this.bezelMenuItem = new System.Windows.Forms.ToolStripMenuItem();
 		this.SuspendLayout();
 		//
-		// ud: the bezel, which also receives the forwarded button presses
+		// bezelWidget: the bezel, which also receives the forwarded button presses
 		//
-		this.ud.ContextMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
-		this.ud.ContextMenuStrip.Items.Add(this.wt);
-		this.ud.Controls.Add(this.uc);
-		this.ud.Dock = System.Windows.Forms.DockStyle.Fill;
+		this.bezelWidget.ContextMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
+		this.bezelWidget.ContextMenuStrip.Items.Add(this.bezelMenuItem);
+		this.bezelWidget.Controls.Add(this.mapViewer);
+		this.bezelWidget.Dock = System.Windows.Forms.DockStyle.Fill;
 		foreach (int id in new int[] { -847872444, -847872429, -847872418, -847872467, -847872456, -847872505, -847872494, -847872287, -847872276, -847872261, -847872311, -847872297, -847872347, -847872333, -847872383, -847872369, -847872355, -847872149, -847872135, -847872185 })
 		{
-			this.ud.Instrument.Elements.Add(new PerpetuumSoft.Instrumentation.Model.Label { Name = StringLookup.kb(id) });
+			this.bezelWidget.Instrument.Elements.Add(new PerpetuumSoft.Instrumentation.Model.Label { Name = StringLookup.kb(id) });
 		}
 		foreach (int id in new int[] { -847872171, -847872220, -847872197, -847872237 })
 		{
-			this.ud.Instrument.Elements.Add(new PerpetuumSoft.Instrumentation.Model.Group { Name = StringLookup.kb(id) });
+			this.bezelWidget.Instrument.Elements.Add(new PerpetuumSoft.Instrumentation.Model.Group { Name = StringLookup.kb(id) });
 		}
 		//
-		// uc: the moving map, with the data overlay wn on top of it
+		// mapViewer: the moving map, with the data overlay on top of it
 		//
-		this.uc.Bounds = new System.Drawing.Rectangle(40, 40, 400, 400);
-		this.uc.Controls.Add(this.wn);
-		this.wn.Dock = System.Windows.Forms.DockStyle.Fill;
-		this.wn.ForeColor = System.Drawing.Color.White;
+		this.mapViewer.Bounds = new System.Drawing.Rectangle(40, 40, 400, 400);
+		this.mapViewer.Controls.Add(this.overlayWidget);
+		this.overlayWidget.Dock = System.Windows.Forms.DockStyle.Fill;
+		this.overlayWidget.ForeColor = System.Drawing.Color.White;
 		foreach (int id in new int[] { -847872021, -847872008, -847872058, -847872041, -847872091 })
 		{
-			this.wn.Instrument.Elements.Add(new PerpetuumSoft.Instrumentation.Model.Label { Name = StringLookup.kb(id) });
+			this.overlayWidget.Instrument.Elements.Add(new PerpetuumSoft.Instrumentation.Model.Label { Name = StringLookup.kb(id) });
 		}
-		this.wn.Instrument.Elements.Add(new PerpetuumSoft.Instrumentation.Model.Slider { Name = StringLookup.kb(-847872074) });
+		this.overlayWidget.Instrument.Elements.Add(new PerpetuumSoft.Instrumentation.Model.Slider { Name = StringLookup.kb(-847872074) });
 		//
 		// timers and the bezel menu item
 		//
-		this.wy.Tick += new System.EventHandler(this.RefreshInstruments);
-		this.wo.Interval = 20;
-		this.wo.Tick += new System.EventHandler(this.StepHeading);
-		this.wt.Click += new System.EventHandler(this.ToggleBezel);
+		this.refreshTimer.Tick += new System.EventHandler(this.RefreshInstruments);
+		this.headingTimer.Interval = 20;
+		this.headingTimer.Tick += new System.EventHandler(this.StepHeading);
+		this.bezelMenuItem.Click += new System.EventHandler(this.ToggleBezel);
 		//
 		// InstrumentForm
 		//
 		this.ClientSize = new System.Drawing.Size(480, 480);
-		this.Controls.Add(this.ud);
+		this.Controls.Add(this.bezelWidget);
 		this.Load += new System.EventHandler(this.BindInstrumentElements);
 		this.ResumeLayout(false);
 	}
@@ -173,12 +173,12 @@ public sealed partial class InstrumentForm : Form
 	}
 
 	private System.ComponentModel.IContainer components;
-	private PerpetuumSoft.Instrumentation.Forms.InstrumentWidget ud, wn;
-	private TatukGIS.NDK.TGIS_ViewerWnd uc;
-	private System.Windows.Forms.Timer oj, wy, wo;
-	private System.Windows.Forms.ToolStripMenuItem wt;
+	private PerpetuumSoft.Instrumentation.Forms.InstrumentWidget bezelWidget, overlayWidget;
+	private TatukGIS.NDK.TGIS_ViewerWnd mapViewer;
+	private System.Windows.Forms.Timer mapTimer, refreshTimer, headingTimer;
+	private System.Windows.Forms.ToolStripMenuItem bezelMenuItem;
 	private PerpetuumSoft.Instrumentation.Model.Label pl, pm, pn, po, pp, pq, pr, ps, pt, pu, pv, pw, px, py, pz, qa, qb, qc, qd, qe, airspeedLabel, groundSpeedLabel, qh, qi, qj;
-	private PerpetuumSoft.Instrumentation.Model.Group oe, tw, lightingGroupOne, lightingGroupTwo;
+	private PerpetuumSoft.Instrumentation.Model.Group bezelGroup, tw, lightingGroupOne, lightingGroupTwo;
 	private PerpetuumSoft.Instrumentation.Model.Slider headingSlider;
 	private TatukGIS.NDK.TGIS_CSCoordinateSystem pg, ph;
 	private System.Collections.Generic.List<string> pi = new System.Collections.Generic.List<string>();

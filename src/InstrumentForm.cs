@@ -59,16 +59,16 @@ public sealed partial class InstrumentForm: Form
 		{
 			if (bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847878065), StringLookup.kb(-847878085))))
 			{
-				wn.BackColor = Color.Transparent;
+				overlayWidget.BackColor = Color.Transparent;
 			}
 			else
 			{
-				wn.BackColor = Color.Black;
+				overlayWidget.BackColor = Color.Black;
 			}
 		}
 		else
 		{
-			wn.BackColor = Color.Black;
+			overlayWidget.BackColor = Color.Black;
 		}
 		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847878244)) != null)
 		{
@@ -477,70 +477,70 @@ public sealed partial class InstrumentForm: Form
 		
 		// Elements are looked up by name and cast with as; a missing or differently typed element
 		// yields null, which the Visible assignments below would then dereference.
-		pl = ud.Instrument.GetObject(StringLookup.kb(-847872444)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pl = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872444)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		pm = ud.Instrument.GetObject(StringLookup.kb(-847872429)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pm = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872429)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		pn = ud.Instrument.GetObject(StringLookup.kb(-847872418)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pn = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872418)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		po = ud.Instrument.GetObject(StringLookup.kb(-847872467)) as PerpetuumSoft.Instrumentation.Model.Label;
+		po = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872467)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		pp = ud.Instrument.GetObject(StringLookup.kb(-847872456)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pp = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872456)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		pq = ud.Instrument.GetObject(StringLookup.kb(-847872505)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pq = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872505)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		pr = ud.Instrument.GetObject(StringLookup.kb(-847872494)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pr = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872494)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		ps = ud.Instrument.GetObject(StringLookup.kb(-847872287)) as PerpetuumSoft.Instrumentation.Model.Label;
+		ps = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872287)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		pt = ud.Instrument.GetObject(StringLookup.kb(-847872276)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pt = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872276)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		pu = ud.Instrument.GetObject(StringLookup.kb(-847872261)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pu = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872261)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		pv = ud.Instrument.GetObject(StringLookup.kb(-847872311)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pv = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872311)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		pw = ud.Instrument.GetObject(StringLookup.kb(-847872297)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pw = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872297)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		px = ud.Instrument.GetObject(StringLookup.kb(-847872347)) as PerpetuumSoft.Instrumentation.Model.Label;
+		px = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872347)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		py = ud.Instrument.GetObject(StringLookup.kb(-847872333)) as PerpetuumSoft.Instrumentation.Model.Label;
+		py = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872333)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		pz = ud.Instrument.GetObject(StringLookup.kb(-847872383)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pz = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872383)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		qa = ud.Instrument.GetObject(StringLookup.kb(-847872369)) as PerpetuumSoft.Instrumentation.Model.Label;
+		qa = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872369)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		qb = ud.Instrument.GetObject(StringLookup.kb(-847872355)) as PerpetuumSoft.Instrumentation.Model.Label;
+		qb = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872355)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		qc = ud.Instrument.GetObject(StringLookup.kb(-847872149)) as PerpetuumSoft.Instrumentation.Model.Label;
+		qc = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872149)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		qd = ud.Instrument.GetObject(StringLookup.kb(-847872135)) as PerpetuumSoft.Instrumentation.Model.Label;
+		qd = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872135)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		qe = ud.Instrument.GetObject(StringLookup.kb(-847872185)) as PerpetuumSoft.Instrumentation.Model.Label;
+		qe = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872185)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		oe = ud.Instrument.GetObject(StringLookup.kb(-847872171)) as PerpetuumSoft.Instrumentation.Model.Group;
+		bezelGroup = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872171)) as PerpetuumSoft.Instrumentation.Model.Group;
 		
-		tw = ud.Instrument.GetObject(StringLookup.kb(-847872220)) as PerpetuumSoft.Instrumentation.Model.Group;
+		tw = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872220)) as PerpetuumSoft.Instrumentation.Model.Group;
 		
-		lightingGroupOne = ud.Instrument.GetObject(StringLookup.kb(-847872197)) as PerpetuumSoft.Instrumentation.Model.Group;
+		lightingGroupOne = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872197)) as PerpetuumSoft.Instrumentation.Model.Group;
 		
-		lightingGroupTwo = ud.Instrument.GetObject(StringLookup.kb(-847872237)) as PerpetuumSoft.Instrumentation.Model.Group;
+		lightingGroupTwo = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872237)) as PerpetuumSoft.Instrumentation.Model.Group;
 		
 		// The two lighting groups start hidden.
 		lightingGroupOne.Visible = false;
 		
 		lightingGroupTwo.Visible = false;
 		
-		airspeedLabel = wn.Instrument.GetObject(StringLookup.kb(-847872021)) as PerpetuumSoft.Instrumentation.Model.Label;
+		airspeedLabel = overlayWidget.Instrument.GetObject(StringLookup.kb(-847872021)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		groundSpeedLabel = wn.Instrument.GetObject(StringLookup.kb(-847872008)) as PerpetuumSoft.Instrumentation.Model.Label;
+		groundSpeedLabel = overlayWidget.Instrument.GetObject(StringLookup.kb(-847872008)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		qh = wn.Instrument.GetObject(StringLookup.kb(-847872058)) as PerpetuumSoft.Instrumentation.Model.Label;
+		qh = overlayWidget.Instrument.GetObject(StringLookup.kb(-847872058)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		qi = wn.Instrument.GetObject(StringLookup.kb(-847872041)) as PerpetuumSoft.Instrumentation.Model.Label;
+		qi = overlayWidget.Instrument.GetObject(StringLookup.kb(-847872041)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		qj = wn.Instrument.GetObject(StringLookup.kb(-847872091)) as PerpetuumSoft.Instrumentation.Model.Label;
+		qj = overlayWidget.Instrument.GetObject(StringLookup.kb(-847872091)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		headingSlider = wn.Instrument.GetObject(StringLookup.kb(-847872074)) as PerpetuumSoft.Instrumentation.Model.Slider;
+		headingSlider = overlayWidget.Instrument.GetObject(StringLookup.kb(-847872074)) as PerpetuumSoft.Instrumentation.Model.Slider;
 		
 		qh.Visible = false;
 		
@@ -565,13 +565,13 @@ public sealed partial class InstrumentForm: Form
 		
 		ph = TGIS_CSFactory.ByEPSG(4326);
 		
-		uc.CS = pg;
+		mapViewer.CS = pg;
 		
-		uc.BorderStyle = BorderStyle.None;
+		mapViewer.BorderStyle = BorderStyle.None;
 		
-		uc.CachedPaint = true;
+		mapViewer.CachedPaint = true;
 		
-		uc.IncrementalPaint = false;
+		mapViewer.IncrementalPaint = false;
 		
 		ym();
 		
@@ -581,15 +581,15 @@ public sealed partial class InstrumentForm: Form
 		
 		xa(true);
 		
-		oj.Tick += xd;
+		mapTimer.Tick += xd;
 		
 		// The interval comes from qp, which LoadSettings defaults to 2000 ms when the setting is
 		// missing; an interval of zero or below makes the Timer throw.
-		oj.Interval = qp;
+		mapTimer.Interval = qp;
 		
-		oj.Enabled = true;
+		mapTimer.Enabled = true;
 		
-		oj.Start();
+		mapTimer.Start();
 		
 		// When the instrument is locked the context menu is removed so its settings cannot be
 		// changed from the display.
@@ -597,15 +597,15 @@ public sealed partial class InstrumentForm: Form
 		
 		{
 			
-			ud.ContextMenuStrip = null;
+			bezelWidget.ContextMenuStrip = null;
 			
 		}
 		
-		wy.Interval = InstrumentSettings.valueReadInterval;
+		refreshTimer.Interval = InstrumentSettings.valueReadInterval;
 		
-		wy.Enabled = true;
+		refreshTimer.Enabled = true;
 		
-		wo.Enabled = true;
+		headingTimer.Enabled = true;
 		
 	}
 	
@@ -645,34 +645,34 @@ public sealed partial class InstrumentForm: Form
 	{
 		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847872124), StringLookup.kb(-847872104)) != null)
 		{
-			oe.Visible = Convert.ToBoolean(IniFiles.ReadInstrumentIni(StringLookup.kb(-847872124), StringLookup.kb(-847872104)));
-			// Menu text is chosen from oe's visibility, the same way in both branches: one text
+			bezelGroup.Visible = Convert.ToBoolean(IniFiles.ReadInstrumentIni(StringLookup.kb(-847872124), StringLookup.kb(-847872104)));
+			// Menu text is chosen from bezelGroup's visibility, the same way in both branches: one text
 			// when hidden, the other when shown. Checked marks whether a saved setting was found.
-			if (!oe.Visible)
+			if (!bezelGroup.Visible)
 			{
-				wt.Text = StringLookup.kb(-847888282);
+				bezelMenuItem.Text = StringLookup.kb(-847888282);
 			}
 			else
 			{
-				wt.Text = StringLookup.kb(-847888318);
+				bezelMenuItem.Text = StringLookup.kb(-847888318);
 			}
-			wt.Checked = true;
+			bezelMenuItem.Checked = true;
 		}
 		else
 		{
-			oe.Visible = InstrumentSettings.showBezel;
-			if (!oe.Visible)
+			bezelGroup.Visible = InstrumentSettings.showBezel;
+			if (!bezelGroup.Visible)
 			{
-				wt.Text = StringLookup.kb(-847888282);
+				bezelMenuItem.Text = StringLookup.kb(-847888282);
 			}
 			else
 			{
-				wt.Text = StringLookup.kb(-847888318);
+				bezelMenuItem.Text = StringLookup.kb(-847888318);
 			}
-			wt.Checked = false;
+			bezelMenuItem.Checked = false;
 		}
 		// Recalculate makes the instrument pick up the visibility change.
-		ud.Instrument.Recalculate();
+		bezelWidget.Instrument.Recalculate();
 	}
 	
 	/// <summary>
@@ -694,8 +694,8 @@ public sealed partial class InstrumentForm: Form
 	private void SetAvionicsPower(bool on)
 	{
 		flightDataEnabled = on;
-		uc.Visible = on;
-		wn.Visible = on;
+		mapViewer.Visible = on;
+		overlayWidget.Visible = on;
 	}
 
 	/// <summary>
@@ -715,7 +715,7 @@ public sealed partial class InstrumentForm: Form
 	/// </summary>
 	private void ToggleBezel(object sender, EventArgs e)
 	{
-		IniFiles.WriteInstrumentIni(StringLookup.kb(-847872124), StringLookup.kb(-847872104), (!oe.Visible).ToString());
+		IniFiles.WriteInstrumentIni(StringLookup.kb(-847872124), StringLookup.kb(-847872104), (!bezelGroup.Visible).ToString());
 		ApplyBezelVisibility();
 	}
 
@@ -724,7 +724,7 @@ public sealed partial class InstrumentForm: Form
 	/// </summary>
 	private void xb()
 	{
-		buttonHandle = ud.Handle;
+		buttonHandle = bezelWidget.Handle;
 	}
 
 	/// <summary>
@@ -744,8 +744,8 @@ public sealed partial class InstrumentForm: Form
 
 	private void xf()
 	{
-		ud.Instrument.Recalculate();
-		wn.Instrument.Recalculate();
+		bezelWidget.Instrument.Recalculate();
+		overlayWidget.Instrument.Recalculate();
 	}
 
 	/// <summary>
@@ -753,10 +753,10 @@ public sealed partial class InstrumentForm: Form
 	/// </summary>
 	private void xa(bool redraw)
 	{
-		uc.Center = ph.ToCS(pg, new TGIS_Point(OwnshipData.Longitude, OwnshipData.Latitude));
+		mapViewer.Center = ph.ToCS(pg, new TGIS_Point(OwnshipData.Longitude, OwnshipData.Latitude));
 		if (redraw)
 		{
-			uc.Invalidate();
+			mapViewer.Invalidate();
 		}
 	}
 

@@ -80,8 +80,8 @@ public class InstrumentTests : IDisposable
 		Settings("[-847878065]", "-847878085=True", "[-847879166]", "-847879156=500", "[-847879137]", "-847877672=x",
 			"[-847877716]", "-8478801430=a", "-8478801431=", "-8478801432=b", "-8478801434=c", "[-847877948]", "-847877935=3");
 		Start();
-		Assert.Equal(Color.Transparent, Get<PerpetuumSoft.Instrumentation.Forms.InstrumentWidget>("wn").BackColor);
-		Assert.Equal(500, Get<Timer>("oj").Interval);
+		Assert.Equal(Color.Transparent, Get<PerpetuumSoft.Instrumentation.Forms.InstrumentWidget>("overlayWidget").BackColor);
+		Assert.Equal(500, Get<Timer>("mapTimer").Interval);
 		Assert.Equal(new[] { "a", "b" }, Get<System.Collections.Generic.List<string>>("pi"));
 		Assert.Equal(9.84252, ZoomDistances.bu, 5);
 		Assert.True(Get<bool>("qo"));
@@ -92,14 +92,14 @@ public class InstrumentTests : IDisposable
 	public void MissingSettingsFileGivesDefaults()
 	{
 		Start();
-		Assert.Equal(Color.Black, Get<PerpetuumSoft.Instrumentation.Forms.InstrumentWidget>("wn").BackColor);
-		Assert.Equal(2000, Get<Timer>("oj").Interval);
-		Assert.Equal(200, Get<Timer>("wy").Interval);
+		Assert.Equal(Color.Black, Get<PerpetuumSoft.Instrumentation.Forms.InstrumentWidget>("overlayWidget").BackColor);
+		Assert.Equal(2000, Get<Timer>("mapTimer").Interval);
+		Assert.Equal(200, Get<Timer>("refreshTimer").Interval);
 		Assert.Empty(Get<System.Collections.Generic.List<string>>("pi"));
 		Assert.Equal(10, ZoomDistances.bu);
 		Assert.Equal(4267.2, ZoomDistances.bw);
 		Assert.False(Get<bool>("qo"));
-		Assert.NotNull(Get<Control>("ud").ContextMenuStrip);
+		Assert.NotNull(Get<Control>("bezelWidget").ContextMenuStrip);
 		Assert.False(File.Exists(iniPath));
 	}
 
@@ -107,8 +107,8 @@ public class InstrumentTests : IDisposable
 	public void BezelMenuTogglesAndSavesTheBezel()
 	{
 		Start();
-		Group bezel = Get<Group>("oe");
-		ToolStripMenuItem item = Get<ToolStripMenuItem>("wt");
+		Group bezel = Get<Group>("bezelGroup");
+		ToolStripMenuItem item = Get<ToolStripMenuItem>("bezelMenuItem");
 		Assert.True(bezel.Visible);
 		Assert.Equal("-847888318", item.Text);
 		Assert.False(item.Checked);
@@ -127,8 +127,8 @@ public class InstrumentTests : IDisposable
 	{
 		Settings("[InstrumentSettings]", "lockInstrument=True", "valueReadInterval=300");
 		Start();
-		Assert.Null(Get<Control>("ud").ContextMenuStrip);
-		Assert.Equal(300, Get<Timer>("wy").Interval);
+		Assert.Null(Get<Control>("bezelWidget").ContextMenuStrip);
+		Assert.Equal(300, Get<Timer>("refreshTimer").Interval);
 	}
 
 	[Fact]
@@ -136,11 +136,11 @@ public class InstrumentTests : IDisposable
 	{
 		Start();
 		Simulate("AvionicsPowerOn=0", "TrueAirspeed=50");
-		Assert.False(Get<Control>("uc").Visible);
-		Assert.False(Get<Control>("wn").Visible);
+		Assert.False(Get<Control>("mapViewer").Visible);
+		Assert.False(Get<Control>("overlayWidget").Visible);
 		Assert.Equal(string.Empty, Get<PerpetuumSoft.Instrumentation.Model.Label>("airspeedLabel").Text);
 		Simulate("AvionicsPowerOn=1", "TrueAirspeed=50");
-		Assert.True(Get<Control>("wn").Visible);
+		Assert.True(Get<Control>("overlayWidget").Visible);
 		Assert.Equal(Math.Round(50 * 3600 / 1852.0).ToString("-847881040"), Get<PerpetuumSoft.Instrumentation.Model.Label>("airspeedLabel").Text);
 	}
 
@@ -211,7 +211,7 @@ public class InstrumentTests : IDisposable
 		int clicks = 0;
 		Button button = new Button { Name = "-847886957" };
 		button.Click += (sender, e) => clicks++;
-		Get<Control>("ud").Controls.Add(button);
+		Get<Control>("bezelWidget").Controls.Add(button);
 		Simulate("ButtonPressed=-847886957");
 		Assert.Equal(1, clicks);
 		ButtonData.getButtonPress();
@@ -227,7 +227,7 @@ public class InstrumentTests : IDisposable
 		Start();
 		Simulate("AvionicsPowerOn=1", "Latitude=47.45", "Longitude=-122.3");
 		Call("xd", null, EventArgs.Empty);
-		TatukGIS.NDK.TGIS_Point center = Get<TatukGIS.NDK.TGIS_ViewerWnd>("uc").Center;
+		TatukGIS.NDK.TGIS_Point center = Get<TatukGIS.NDK.TGIS_ViewerWnd>("mapViewer").Center;
 		Assert.InRange(center.X, -13614374.7, -13614372.7);
 		Assert.InRange(center.Y, 6015836.4, 6015838.4);
 	}
