@@ -180,10 +180,10 @@ public sealed partial class InstrumentForm : Form
 	private PerpetuumSoft.Instrumentation.Model.Label pl, pm, pn, po, pp, pq, pr, ps, pt, pu, pv, pw, px, py, pz, qa, qb, qc, qd, qe, airspeedLabel, groundSpeedLabel, qh, qi, qj;
 	private PerpetuumSoft.Instrumentation.Model.Group bezelGroup, tw, lightingGroupOne, lightingGroupTwo;
 	private PerpetuumSoft.Instrumentation.Model.Slider headingSlider;
-	private TatukGIS.NDK.TGIS_CSCoordinateSystem pg, ph;
+	private TatukGIS.NDK.TGIS_CSCoordinateSystem webMercator, wgs84;
 	private System.Collections.Generic.List<string> pi = new System.Collections.Generic.List<string>();
 	private bool qo, nr, of, tc, my, mz, trafficEnabled, ne, nn, no, nh, nj, ni, nk, flightDataEnabled;
-	private int rl, rn, rp, rt, rv, ry, sa, sr, se, sg, sj, sl, st, sv, ta, sy, qp, headingDivisor;
+	private int rl, rn, rp, rt, rv, ry, sa, sr, se, sg, sj, sl, st, sv, ta, sy, mapInterval, headingDivisor;
 	private int headingDivisorSetting = 10;
 	private double nz, oa, trueAirspeedKnots, groundSpeedKnots, latitude, longitude, elevationFeet, track, headingDeviation;
 	private string mr, rg, rf, rd, re, tl, mp, simulatorName;

@@ -272,11 +272,11 @@ public sealed partial class InstrumentForm: Form
 		}
 		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879166), StringLookup.kb(-847879156)) != null)
 		{
-			qp = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879166), StringLookup.kb(-847879156)));
+			mapInterval = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879166), StringLookup.kb(-847879156)));
 		}
 		else
 		{
-			qp = 2000;
+			mapInterval = 2000;
 		}
 		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847878217)) != null)
 		{
@@ -469,7 +469,7 @@ public sealed partial class InstrumentForm: Form
 			ZoomDistances.ce = 1609.34;
 		}
 		// Called once every setting has been read, so it sees the final values.
-		xf();
+		RecalculateInstruments();
 	}
 	
 	private void BindInstrumentElements(object sender, EventArgs e)
@@ -552,20 +552,20 @@ public sealed partial class InstrumentForm: Form
 		
 		// Settings load after the bezel is applied but before the memory maps open and the map is
 		// set up; the map steps and timer interval that follow rely on values LoadSettings fills
-		// in, such as qp.
+		// in, such as mapInterval.
 		LoadSettings();
 		
-		xb();
+		SetButtonWindow();
 		
 		OpenMemoryMaps();
 		
 		// EPSG 3785 is a Web Mercator code, used as the map's display system; EPSG 4326 is WGS 84
 		// latitude and longitude, kept for converting incoming positions.
-		pg = TGIS_CSFactory.ByEPSG(3785);
+		webMercator = TGIS_CSFactory.ByEPSG(3785);
 		
-		ph = TGIS_CSFactory.ByEPSG(4326);
+		wgs84 = TGIS_CSFactory.ByEPSG(4326);
 		
-		mapViewer.CS = pg;
+		mapViewer.CS = webMercator;
 		
 		mapViewer.BorderStyle = BorderStyle.None;
 		
@@ -579,13 +579,13 @@ public sealed partial class InstrumentForm: Form
 		
 		xl();
 		
-		xa(true);
+		CenterMap(true);
 		
-		mapTimer.Tick += xd;
+		mapTimer.Tick += RecenterMap;
 		
-		// The interval comes from qp, which LoadSettings defaults to 2000 ms when the setting is
-		// missing; an interval of zero or below makes the Timer throw.
-		mapTimer.Interval = qp;
+		// The interval comes from mapInterval, which LoadSettings defaults to 2000 ms when the setting
+		// is missing; an interval of zero or below makes the Timer throw.
+		mapTimer.Interval = mapInterval;
 		
 		mapTimer.Enabled = true;
 		
@@ -722,7 +722,7 @@ public sealed partial class InstrumentForm: Form
 	/// <summary>
 	/// The bezel is the window that receives the forwarded button presses.
 	/// </summary>
-	private void xb()
+	private void SetButtonWindow()
 	{
 		buttonHandle = bezelWidget.Handle;
 	}
@@ -742,7 +742,7 @@ public sealed partial class InstrumentForm: Form
 		}
 	}
 
-	private void xf()
+	private void RecalculateInstruments()
 	{
 		bezelWidget.Instrument.Recalculate();
 		overlayWidget.Instrument.Recalculate();
@@ -751,18 +751,18 @@ public sealed partial class InstrumentForm: Form
 	/// <summary>
 	/// Centres the map on the aircraft.
 	/// </summary>
-	private void xa(bool redraw)
+	private void CenterMap(bool redraw)
 	{
-		mapViewer.Center = ph.ToCS(pg, new TGIS_Point(OwnshipData.Longitude, OwnshipData.Latitude));
+		mapViewer.Center = wgs84.ToCS(webMercator, new TGIS_Point(OwnshipData.Longitude, OwnshipData.Latitude));
 		if (redraw)
 		{
 			mapViewer.Invalidate();
 		}
 	}
 
-	private void xd(object sender, EventArgs e)
+	private void RecenterMap(object sender, EventArgs e)
 	{
-		xa(false);
+		CenterMap(false);
 	}
 
 	private void ym()

@@ -226,7 +226,7 @@ public class InstrumentTests : IDisposable
 	{
 		Start();
 		Simulate("AvionicsPowerOn=1", "Latitude=47.45", "Longitude=-122.3");
-		Call("xd", null, EventArgs.Empty);
+		Call("RecenterMap", null, EventArgs.Empty);
 		TatukGIS.NDK.TGIS_Point center = Get<TatukGIS.NDK.TGIS_ViewerWnd>("mapViewer").Center;
 		Assert.InRange(center.X, -13614374.7, -13614372.7);
 		Assert.InRange(center.Y, 6015836.4, 6015838.4);
