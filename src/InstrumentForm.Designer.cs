@@ -5,7 +5,7 @@ using PerpetuumSoft.Instrumentation.Model;
 
 public sealed partial class InstrumentForm : Form
 {
-	private void RefreshInstruments(object A_0, EventArgs A_1)
+	private void RefreshInstruments(object sender, EventArgs e)
 	{
 		string[] buttonNames = new string[]
 		{
@@ -44,22 +44,21 @@ public sealed partial class InstrumentForm : Form
 				OwnshipData.Elevation = elevationFeet;
 				OwnshipData.RadioAltitude = MemoryMap.FlightData.data.RadioAltPilot;
 				track = MemoryMap.GPSData.data.Track;
-				double gpsTrack = MemoryMap.GPSData.data.Track;
-				double num = headingSlider.Value * -1.0;
-				if (gpsTrack != num)
+				double heading = headingSlider.Value * -1.0;
+				if (track != heading)
 				{
 					headingDivisor = headingDivisorSetting;
-					if (gpsTrack > num && gpsTrack - num > 200.0)
+					if (track > heading && track - heading > 200.0)
 					{
-						headingDeviation = (gpsTrack - num - 360.0) / (double)headingDivisor;
+						headingDeviation = (track - heading - 360.0) / headingDivisor;
 					}
-					else if (gpsTrack < num && num - gpsTrack > 200.0)
+					else if (track < heading && heading - track > 200.0)
 					{
-						headingDeviation = (gpsTrack + 360.0 - num) / (double)headingDivisor;
+						headingDeviation = (track + 360.0 - heading) / headingDivisor;
 					}
 					else
 					{
-						headingDeviation = (gpsTrack - num) / (double)headingDivisor;
+						headingDeviation = (track - heading) / headingDivisor;
 					}
 				}
 				else

@@ -735,9 +735,9 @@ public sealed partial class InstrumentForm: Form
 	{
 		foreach (Control control in Control.FromHandle(window).Controls.Find(buttonName, false))
 		{
-			if (control is IButtonControl && (className == string.Empty || control.GetType().Name == className))
+			if (control is IButtonControl button && (className == string.Empty || control.GetType().Name == className))
 			{
-				((IButtonControl)control).PerformClick();
+				button.PerformClick();
 			}
 		}
 	}
