@@ -128,11 +128,11 @@ public sealed partial class InstrumentForm : Form
 		this.bezelWidget.Dock = System.Windows.Forms.DockStyle.Fill;
 		foreach (int id in new int[] { -847872444, -847872429, -847872418, -847872467, -847872456, -847872505, -847872494, -847872287, -847872276, -847872261, -847872311, -847872297, -847872347, -847872333, -847872383, -847872369, -847872355, -847872149, -847872135, -847872185 })
 		{
-			this.bezelWidget.Instrument.Elements.Add(new PerpetuumSoft.Instrumentation.Model.Label { Name = StringLookup.kb(id) });
+			this.bezelWidget.Instrument.Elements.Add(new PerpetuumSoft.Instrumentation.Model.Label { Name = StringLookup.Get(id) });
 		}
 		foreach (int id in new int[] { -847872171, -847872220, -847872197, -847872237 })
 		{
-			this.bezelWidget.Instrument.Elements.Add(new PerpetuumSoft.Instrumentation.Model.Group { Name = StringLookup.kb(id) });
+			this.bezelWidget.Instrument.Elements.Add(new PerpetuumSoft.Instrumentation.Model.Group { Name = StringLookup.Get(id) });
 		}
 		//
 		// mapViewer: the moving map, with the data overlay on top of it
@@ -143,9 +143,9 @@ public sealed partial class InstrumentForm : Form
 		this.overlayWidget.ForeColor = System.Drawing.Color.White;
 		foreach (int id in new int[] { -847872021, -847872008, -847872058, -847872041, -847872091 })
 		{
-			this.overlayWidget.Instrument.Elements.Add(new PerpetuumSoft.Instrumentation.Model.Label { Name = StringLookup.kb(id) });
+			this.overlayWidget.Instrument.Elements.Add(new PerpetuumSoft.Instrumentation.Model.Label { Name = StringLookup.Get(id) });
 		}
-		this.overlayWidget.Instrument.Elements.Add(new PerpetuumSoft.Instrumentation.Model.Slider { Name = StringLookup.kb(-847872074) });
+		this.overlayWidget.Instrument.Elements.Add(new PerpetuumSoft.Instrumentation.Model.Slider { Name = StringLookup.Get(-847872074) });
 		//
 		// timers and the bezel menu item
 		//

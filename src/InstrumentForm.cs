@@ -18,46 +18,46 @@ public sealed partial class InstrumentForm: Form
 		// Each setting is read twice, once to test for presence and once to parse; a value that is
 		// present but malformed makes bool.Parse, int.Parse or double.Parse throw, and nothing
 		// here catches it.
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879166), StringLookup.kb(-847877655)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879166), StringLookup.Get(-847877655)) != null)
 		{
-			qo = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879166), StringLookup.kb(-847877655)));
+			qo = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879166), StringLookup.Get(-847877655)));
 		}
 		// When the setting is missing this falls back to the same value as the true branch.
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879166), StringLookup.kb(-847877684)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879166), StringLookup.Get(-847877684)) != null)
 		{
-			if (bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879166), StringLookup.kb(-847877684))))
+			if (bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879166), StringLookup.Get(-847877684))))
 			{
-				mr = StringLookup.kb(-847880110);
+				mr = StringLookup.Get(-847880110);
 			}
 			else
 			{
-				mr = StringLookup.kb(-847880098);
+				mr = StringLookup.Get(-847880098);
 			}
 		}
 		else
 		{
-			mr = StringLookup.kb(-847880110);
+			mr = StringLookup.Get(-847880110);
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847878065), StringLookup.kb(-847878051)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847878065), StringLookup.Get(-847878051)) != null)
 		{
-			nr = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847878065), StringLookup.kb(-847878051)));
+			nr = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847878065), StringLookup.Get(-847878051)));
 		}
 		else
 		{
 			nr = true;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847878065), StringLookup.kb(-847878103)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847878065), StringLookup.Get(-847878103)) != null)
 		{
-			of = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847878065), StringLookup.kb(-847878103)));
+			of = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847878065), StringLookup.Get(-847878103)));
 		}
 		else
 		{
 			of = true;
 		}
 		// A missing setting gives the same black background as an explicit false.
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847878065), StringLookup.kb(-847878085)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847878065), StringLookup.Get(-847878085)) != null)
 		{
-			if (bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847878065), StringLookup.kb(-847878085))))
+			if (bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847878065), StringLookup.Get(-847878085))))
 			{
 				overlayWidget.BackColor = Color.Transparent;
 			}
@@ -70,246 +70,246 @@ public sealed partial class InstrumentForm: Form
 		{
 			overlayWidget.BackColor = Color.Black;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847878244)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847878244)) != null)
 		{
 			// Colours are stored as a single integer ARGB value, as Color.FromArgb(int) expects;
 			// for example -16777216 is opaque black. Settings with no else branch keep whatever
 			// value the field already holds.
-			tm = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847878244))));
+			tm = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847878244))));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847878027)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847878027)) != null)
 		{
-			tn = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847878027))));
+			tn = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847878027))));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847878065), StringLookup.kb(-847878126)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847878065), StringLookup.Get(-847878126)) != null)
 		{
-			string font = IniFiles.ReadInstrumentIni(StringLookup.kb(-847878065), StringLookup.kb(-847878126));
+			string font = IniFiles.ReadInstrumentIni(StringLookup.Get(-847878065), StringLookup.Get(-847878126));
 			// A font value matching neither option leaves qv unchanged.
-			if (font == StringLookup.kb(-847875327))
+			if (font == StringLookup.Get(-847875327))
 			{
 				qv = qt;
 			}
-			else if (font == StringLookup.kb(-847875314))
+			else if (font == StringLookup.Get(-847875314))
 			{
 				qv = qu;
 			}
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847878065), StringLookup.kb(-847877919)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847878065), StringLookup.Get(-847877919)) != null)
 		{
-			rl = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847878065), StringLookup.kb(-847877919)));
+			rl = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847878065), StringLookup.Get(-847877919)));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879166), StringLookup.kb(-847872619)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879166), StringLookup.Get(-847872619)) != null)
 		{
-			rj = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879166), StringLookup.kb(-847872619))));
+			rj = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879166), StringLookup.Get(-847872619))));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879166), StringLookup.kb(-847872403)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879166), StringLookup.Get(-847872403)) != null)
 		{
-			ri = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879166), StringLookup.kb(-847872403))));
+			ri = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879166), StringLookup.Get(-847872403))));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878934)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878934)) != null)
 		{
-			rn = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878934)));
+			rn = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878934)));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878969)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878969)) != null)
 		{
-			rp = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878969)));
+			rp = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878969)));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878986)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878986)) != null)
 		{
-			rr = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878986))));
+			rr = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878986))));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847879007)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847879007)) != null)
 		{
-			rq = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847879007))));
+			rq = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847879007))));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847879021)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847879021)) != null)
 		{
-			rt = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847879021)));
+			rt = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847879021)));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878803)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878803)) != null)
 		{
-			rv = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878803)));
+			rv = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878803)));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878841)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878841)) != null)
 		{
-			rw = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878841))));
+			rw = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878841))));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878860)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878860)) != null)
 		{
-			ry = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878860)));
+			ry = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878860)));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878896)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878896)) != null)
 		{
-			sa = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878896)));
+			sa = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878896)));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878715)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878715)) != null)
 		{
-			sc = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878715))));
+			sc = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878715))));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878675)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878675)) != null)
 		{
-			sb = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878675))));
+			sb = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878675))));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878728)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878728)) != null)
 		{
-			sr = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878728)));
+			sr = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878728)));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878770)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878770)) != null)
 		{
-			sn = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878770))));
+			sn = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878770))));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878552)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878552)) != null)
 		{
-			sp = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878552))));
+			sp = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878552))));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878589)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878589)) != null)
 		{
-			se = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878589)));
+			se = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878589)));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878571)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878571)) != null)
 		{
-			sg = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878571)));
+			sg = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878571)));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878471)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878471)) != null)
 		{
-			sh = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878471))));
+			sh = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878471))));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878617)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878617)) != null)
 		{
-			sj = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878617)));
+			sj = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878617)));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878599)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878599)) != null)
 		{
-			sl = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878599)));
+			sl = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878599)));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878522)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878522)) != null)
 		{
-			sm = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878522))));
+			sm = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878522))));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878501)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878501)) != null)
 		{
-			so = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878501))));
+			so = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878501))));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878645)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878645)) != null)
 		{
-			st = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878645)));
+			st = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878645)));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878627)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878627)) != null)
 		{
-			sv = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878627)));
+			sv = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878627)));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878488)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878488)) != null)
 		{
-			sw = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878488))));
+			sw = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878488))));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878417)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878417)) != null)
 		{
-			ta = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878417)));
+			ta = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878417)));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878463)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878463)) != null)
 		{
-			sy = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878463)));
+			sy = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878463)));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878291)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878291)) != null)
 		{
-			tb = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878291))));
+			tb = Color.FromArgb(int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878291))));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878445)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878445)) != null)
 		{
-			tc = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878445)));
+			tc = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878445)));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878326)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878326)) != null)
 		{
-			rg = IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878326));
+			rg = IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878326));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878278)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878278)) != null)
 		{
-			rf = IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878278));
+			rf = IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878278));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878820)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878820)) != null)
 		{
-			rd = IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878820));
+			rd = IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878820));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878751)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878751)) != null)
 		{
-			re = IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847878751));
+			re = IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847878751));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847880143), StringLookup.kb(-847877904)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847880143), StringLookup.Get(-847877904)) != null)
 		{
-			tl = IniFiles.ReadInstrumentIni(StringLookup.kb(-847880143), StringLookup.kb(-847877904));
+			tl = IniFiles.ReadInstrumentIni(StringLookup.Get(-847880143), StringLookup.Get(-847877904));
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847878235)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847878235)) != null)
 		{
-			my = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847878235)));
+			my = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847878235)));
 		}
 		else
 		{
 			my = false;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847878192)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847878192)) != null)
 		{
-			mz = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847878192)));
+			mz = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847878192)));
 		}
 		else
 		{
 			mz = false;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847878381)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847878381)) != null)
 		{
-			trafficEnabled = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847878381)));
+			trafficEnabled = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847878381)));
 		}
 		else
 		{
 			trafficEnabled = true;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847878176)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847878176)) != null)
 		{
-			ne = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847878176)));
+			ne = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847878176)));
 		}
 		else
 		{
 			ne = false;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879166), StringLookup.kb(-847879156)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879166), StringLookup.Get(-847879156)) != null)
 		{
-			mapInterval = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847879166), StringLookup.kb(-847879156)));
+			mapInterval = int.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847879166), StringLookup.Get(-847879156)));
 		}
 		else
 		{
 			mapInterval = 2000;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847878217)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847878217)) != null)
 		{
 			// double.Parse uses the current culture, so a saved value written with a different
 			// decimal separator will parse differently or throw.
-			nz = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847878217)));
+			nz = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847878217)));
 		}
 		else
 		{
 			nz = 1.5;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847878260)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847878260)) != null)
 		{
-			oa = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847878260)));
+			oa = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847878260)));
 		}
 		else
 		{
 			oa = 0.5;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847877672)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847877672)) != null)
 		{
-			mp = IniFiles.ReadInstrumentIni(StringLookup.kb(-847879137), StringLookup.kb(-847877672));
+			mp = IniFiles.ReadInstrumentIni(StringLookup.Get(-847879137), StringLookup.Get(-847877672));
 		}
 		else
 		{
-			mp = StringLookup.kb(-847877564);
+			mp = StringLookup.Get(-847877564);
 		}
 		// Any saved value other than the default forces qo on and writes it back, overriding
 		// whatever was read for qo at the start of this method.
-		if (mp != StringLookup.kb(-847877564))
+		if (mp != StringLookup.Get(-847877564))
 		{
 			qo = true;
-			IniFiles.WriteInstrumentIni(StringLookup.kb(-847879166), StringLookup.kb(-847877655), qo.ToString());
+			IniFiles.WriteInstrumentIni(StringLookup.Get(-847879166), StringLookup.Get(-847877655), qo.ToString());
 		}
 		int i = 0;
 		string entry = string.Empty;
@@ -317,77 +317,77 @@ public sealed partial class InstrumentForm: Form
 		// Entries are read as a numbered sequence starting at zero; the first missing index ends
 		// the loop, so a gap hides every later entry. Empty entries are skipped but still advance
 		// the index. pi is cleared first so a reload does not duplicate entries.
-		while (IniFiles.ReadInstrumentIni(StringLookup.kb(-847877716), StringLookup.kb(-847880143) + i.ToString()) != null)
+		while (IniFiles.ReadInstrumentIni(StringLookup.Get(-847877716), StringLookup.Get(-847880143) + i.ToString()) != null)
 		{
-			entry = IniFiles.ReadInstrumentIni(StringLookup.kb(-847877716), StringLookup.kb(-847880143) + i.ToString());
+			entry = IniFiles.ReadInstrumentIni(StringLookup.Get(-847877716), StringLookup.Get(-847880143) + i.ToString());
 			if (entry != string.Empty)
 			{
 				pi.Add(entry);
 			}
 			i++;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847872598)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847872598)) != null)
 		{
-			nn = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847872598)));
+			nn = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847872598)));
 		}
 		else
 		{
 			nn = false;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847872639)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847872639)) != null)
 		{
-			no = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847872639)));
+			no = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847872639)));
 		}
 		else
 		{
 			no = false;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847872538)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847872538)) != null)
 		{
-			nh = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847872538)));
+			nh = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847872538)));
 		}
 		else
 		{
 			nh = true;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847872519)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847872519)) != null)
 		{
-			nj = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847872519)));
+			nj = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847872519)));
 		}
 		else
 		{
 			nj = true;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847872568)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847872568)) != null)
 		{
-			ni = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847872568)));
+			ni = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847872568)));
 		}
 		else
 		{
 			ni = true;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847872549)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847872549)) != null)
 		{
-			nk = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847878310), StringLookup.kb(-847872549)));
+			nk = bool.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847878310), StringLookup.Get(-847872549)));
 		}
 		else
 		{
 			nk = false;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847877935)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847877935)) != null)
 		{
 			// The stored value is multiplied by 3.28084, converting metres to feet, so the setting
 			// is kept in metres; 3 m becomes about 9.84. The fallback of 10 skips the conversion,
 			// so it is already in the converted unit.
-			ZoomDistances.bu = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847877935))) * 3.28084;
+			ZoomDistances.bu = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847877935))) * 3.28084;
 		}
 		else
 		{
 			ZoomDistances.bu = 10;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847877969)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847877969)) != null)
 		{
-			ZoomDistances.bw = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847877969)));
+			ZoomDistances.bw = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847877969)));
 		}
 		else
 		{
@@ -396,73 +396,73 @@ public sealed partial class InstrumentForm: Form
 			// 1609.345, so these values read as metres.
 			ZoomDistances.bw = 4267.2;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847877956)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847877956)) != null)
 		{
-			ZoomDistances.bv = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847877956)));
+			ZoomDistances.bv = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847877956)));
 		}
 		else
 		{
 			ZoomDistances.bv = 64373.8;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847878003)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847878003)) != null)
 		{
-			ZoomDistances.bz = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847878003)));
+			ZoomDistances.bz = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847878003)));
 		}
 		else
 		{
 			ZoomDistances.bz = 3048;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847877986)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847877986)) != null)
 		{
-			ZoomDistances.bx = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847877986)));
+			ZoomDistances.bx = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847877986)));
 		}
 		else
 		{
 			ZoomDistances.bx = 22530.76;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847877773)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847877773)) != null)
 		{
-			ZoomDistances.cb = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847877773)));
+			ZoomDistances.cb = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847877773)));
 		}
 		else
 		{
 			ZoomDistances.cb = 365.76;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847877820)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847877820)) != null)
 		{
-			ZoomDistances.ca = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847877820)));
+			ZoomDistances.ca = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847877820)));
 		}
 		else
 		{
 			ZoomDistances.ca = 11265.38;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847877799)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847877799)) != null)
 		{
-			ZoomDistances.cd = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847877799)));
+			ZoomDistances.cd = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847877799)));
 		}
 		else
 		{
 			ZoomDistances.cd = 243.84;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847877843)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847877843)) != null)
 		{
-			ZoomDistances.cc = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847877843)));
+			ZoomDistances.cc = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847877843)));
 		}
 		else
 		{
 			ZoomDistances.cc = 4828.02;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847877887)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847877887)) != null)
 		{
-			ZoomDistances.cf = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847877887)));
+			ZoomDistances.cf = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847877887)));
 		}
 		else
 		{
 			ZoomDistances.cf = 45.72;
 		}
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847877867)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847877867)) != null)
 		{
-			ZoomDistances.ce = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.kb(-847877948), StringLookup.kb(-847877867)));
+			ZoomDistances.ce = double.Parse(IniFiles.ReadInstrumentIni(StringLookup.Get(-847877948), StringLookup.Get(-847877867)));
 		}
 		else
 		{
@@ -477,70 +477,70 @@ public sealed partial class InstrumentForm: Form
 		
 		// Elements are looked up by name and cast with as; a missing or differently typed element
 		// yields null, which the Visible assignments below would then dereference.
-		pl = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872444)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pl = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872444)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		pm = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872429)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pm = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872429)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		pn = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872418)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pn = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872418)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		po = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872467)) as PerpetuumSoft.Instrumentation.Model.Label;
+		po = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872467)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		pp = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872456)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pp = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872456)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		pq = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872505)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pq = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872505)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		pr = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872494)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pr = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872494)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		ps = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872287)) as PerpetuumSoft.Instrumentation.Model.Label;
+		ps = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872287)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		pt = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872276)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pt = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872276)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		pu = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872261)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pu = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872261)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		pv = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872311)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pv = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872311)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		pw = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872297)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pw = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872297)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		px = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872347)) as PerpetuumSoft.Instrumentation.Model.Label;
+		px = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872347)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		py = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872333)) as PerpetuumSoft.Instrumentation.Model.Label;
+		py = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872333)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		pz = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872383)) as PerpetuumSoft.Instrumentation.Model.Label;
+		pz = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872383)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		qa = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872369)) as PerpetuumSoft.Instrumentation.Model.Label;
+		qa = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872369)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		qb = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872355)) as PerpetuumSoft.Instrumentation.Model.Label;
+		qb = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872355)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		qc = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872149)) as PerpetuumSoft.Instrumentation.Model.Label;
+		qc = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872149)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		qd = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872135)) as PerpetuumSoft.Instrumentation.Model.Label;
+		qd = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872135)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		qe = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872185)) as PerpetuumSoft.Instrumentation.Model.Label;
+		qe = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872185)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		bezelGroup = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872171)) as PerpetuumSoft.Instrumentation.Model.Group;
+		bezelGroup = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872171)) as PerpetuumSoft.Instrumentation.Model.Group;
 		
-		tw = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872220)) as PerpetuumSoft.Instrumentation.Model.Group;
+		tw = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872220)) as PerpetuumSoft.Instrumentation.Model.Group;
 		
-		lightingGroupOne = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872197)) as PerpetuumSoft.Instrumentation.Model.Group;
+		lightingGroupOne = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872197)) as PerpetuumSoft.Instrumentation.Model.Group;
 		
-		lightingGroupTwo = bezelWidget.Instrument.GetObject(StringLookup.kb(-847872237)) as PerpetuumSoft.Instrumentation.Model.Group;
+		lightingGroupTwo = bezelWidget.Instrument.GetObject(StringLookup.Get(-847872237)) as PerpetuumSoft.Instrumentation.Model.Group;
 		
 		// The two lighting groups start hidden.
 		lightingGroupOne.Visible = false;
 		
 		lightingGroupTwo.Visible = false;
 		
-		airspeedLabel = overlayWidget.Instrument.GetObject(StringLookup.kb(-847872021)) as PerpetuumSoft.Instrumentation.Model.Label;
+		airspeedLabel = overlayWidget.Instrument.GetObject(StringLookup.Get(-847872021)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		groundSpeedLabel = overlayWidget.Instrument.GetObject(StringLookup.kb(-847872008)) as PerpetuumSoft.Instrumentation.Model.Label;
+		groundSpeedLabel = overlayWidget.Instrument.GetObject(StringLookup.Get(-847872008)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		qh = overlayWidget.Instrument.GetObject(StringLookup.kb(-847872058)) as PerpetuumSoft.Instrumentation.Model.Label;
+		qh = overlayWidget.Instrument.GetObject(StringLookup.Get(-847872058)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		qi = overlayWidget.Instrument.GetObject(StringLookup.kb(-847872041)) as PerpetuumSoft.Instrumentation.Model.Label;
+		qi = overlayWidget.Instrument.GetObject(StringLookup.Get(-847872041)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		qj = overlayWidget.Instrument.GetObject(StringLookup.kb(-847872091)) as PerpetuumSoft.Instrumentation.Model.Label;
+		qj = overlayWidget.Instrument.GetObject(StringLookup.Get(-847872091)) as PerpetuumSoft.Instrumentation.Model.Label;
 		
-		headingSlider = overlayWidget.Instrument.GetObject(StringLookup.kb(-847872074)) as PerpetuumSoft.Instrumentation.Model.Slider;
+		headingSlider = overlayWidget.Instrument.GetObject(StringLookup.Get(-847872074)) as PerpetuumSoft.Instrumentation.Model.Slider;
 		
 		qh.Visible = false;
 		
@@ -643,18 +643,18 @@ public sealed partial class InstrumentForm: Form
 	
 	private	void ApplyBezelVisibility()
 	{
-		if (IniFiles.ReadInstrumentIni(StringLookup.kb(-847872124), StringLookup.kb(-847872104)) != null)
+		if (IniFiles.ReadInstrumentIni(StringLookup.Get(-847872124), StringLookup.Get(-847872104)) != null)
 		{
-			bezelGroup.Visible = Convert.ToBoolean(IniFiles.ReadInstrumentIni(StringLookup.kb(-847872124), StringLookup.kb(-847872104)));
+			bezelGroup.Visible = Convert.ToBoolean(IniFiles.ReadInstrumentIni(StringLookup.Get(-847872124), StringLookup.Get(-847872104)));
 			// Menu text is chosen from bezelGroup's visibility, the same way in both branches: one text
 			// when hidden, the other when shown. Checked marks whether a saved setting was found.
 			if (!bezelGroup.Visible)
 			{
-				bezelMenuItem.Text = StringLookup.kb(-847888282);
+				bezelMenuItem.Text = StringLookup.Get(-847888282);
 			}
 			else
 			{
-				bezelMenuItem.Text = StringLookup.kb(-847888318);
+				bezelMenuItem.Text = StringLookup.Get(-847888318);
 			}
 			bezelMenuItem.Checked = true;
 		}
@@ -663,11 +663,11 @@ public sealed partial class InstrumentForm: Form
 			bezelGroup.Visible = InstrumentSettings.showBezel;
 			if (!bezelGroup.Visible)
 			{
-				bezelMenuItem.Text = StringLookup.kb(-847888282);
+				bezelMenuItem.Text = StringLookup.Get(-847888282);
 			}
 			else
 			{
-				bezelMenuItem.Text = StringLookup.kb(-847888318);
+				bezelMenuItem.Text = StringLookup.Get(-847888318);
 			}
 			bezelMenuItem.Checked = false;
 		}
@@ -681,9 +681,9 @@ public sealed partial class InstrumentForm: Form
 	/// </summary>
 	private TGIS_CSCoordinateSystem CreateProjectedCoordinateSystem()
 	{
-		string projectionWkt = StringLookup.kb(-847888189);
+		string projectionWkt = StringLookup.Get(-847888189);
 		TGIS_CSGeographicCoordinateSystem geographicSystem = TGIS_Utils.CSGeographicCoordinateSystemList.ByEPSG(4030);
-		TGIS_CSUnits units = TGIS_Utils.CSUnitsList.ByWKT(StringLookup.kb(-847888209));
+		TGIS_CSUnits units = TGIS_Utils.CSUnitsList.ByWKT(StringLookup.Get(-847888209));
 		TGIS_CSProjAbstract projection = TGIS_Utils.CSProjList.ByWKT(projectionWkt);
 		return new TGIS_CSProjectedCoordinateSystem(-1, projectionWkt, geographicSystem.EPSG, units.EPSG, projection.EPSG, TGIS_Utils.CSProjectedCoordinateSystemList.DefaultParams(projection.EPSG));
 	}
@@ -715,7 +715,7 @@ public sealed partial class InstrumentForm: Form
 	/// </summary>
 	private void ToggleBezel(object sender, EventArgs e)
 	{
-		IniFiles.WriteInstrumentIni(StringLookup.kb(-847872124), StringLookup.kb(-847872104), (!bezelGroup.Visible).ToString());
+		IniFiles.WriteInstrumentIni(StringLookup.Get(-847872124), StringLookup.Get(-847872104), (!bezelGroup.Visible).ToString());
 		ApplyBezelVisibility();
 	}
 

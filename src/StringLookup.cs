@@ -9,9 +9,4 @@ public static class StringLookup
 	{
 		return id.ToString(CultureInfo.InvariantCulture);
 	}
-
-	public static string kb(int id)
-	{
-		return Get(id);
-	}
 }
